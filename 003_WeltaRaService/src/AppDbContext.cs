@@ -13,7 +13,7 @@ namespace WeltaRa.Service
         /// <summary>
         /// Both Init and GetInstance read this static, so it must be set before either is called.
         /// </summary>
-        public static string DB_CONNECTION_STRING = "<db-connection-string>";
+        public static string DB_CONNECTION_STRING = "Data Source=WeltaRa.db";
 
         /// <summary>
         /// 初始化数据库

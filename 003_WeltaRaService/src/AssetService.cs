@@ -40,39 +40,39 @@ namespace WeltaRa.Service
                 DateTime start = new DateTime();
                 DateTime end = new DateTime();
                 switch ((DateTypes)search.DateBy) {
-                    case DateTypes.YESTERDAY:
+                    case DateTypes.Yesterday:
                         start = time.Date.AddDays(-1);
                         end = time.Date;
                         break;
-                    case DateTypes.WEEK:
+                    case DateTypes.Week:
                         // DayOfWeek "d" is its number with Sunday as 0. On a Wednesday (3) this
                         // moves back two days to Monday.
                         start = time.AddDays(1 - Convert.ToInt32(time.DayOfWeek.ToString("d")));
                         end = start.AddDays(6);
                         break;
-                    case DateTypes.LAST_WEEK:
+                    case DateTypes.PrevWeek:
                         start = time.AddDays(Convert.ToInt32(1 - Convert.ToInt32(time.DayOfWeek)) - 7);
                         end = time.AddDays(Convert.ToInt32(1 - Convert.ToInt32(time.DayOfWeek)) - 7).AddDays(6);
                         break;
-                    case DateTypes.MONTH:
+                    case DateTypes.Month:
                         start = time.AddDays(1 - time.Day);
                         end = start.AddMonths(1).AddDays(-1);
                         break;
-                    case DateTypes.LAST_MONTH:
+                    case DateTypes.PrevMonth:
                         // Formatting as yyyy-MM-01 cuts the date to the first of this month at
                         // midnight. The start is one month earlier and the end is the day before.
                         start = DateTime.Parse(DateTime.Now.ToString("yyyy-MM-01")).AddMonths(-1);
                         end = DateTime.Parse(DateTime.Now.ToString("yyyy-MM-01")).AddDays(-1);
                         break;
-                    case DateTypes.LATELY_THREE_MONTH:
+                    case DateTypes.Month3:
                         start = time.AddMonths(-3);
                         end = time;
                         break;
-                    case DateTypes.LATELY_SIX_MONTH:
+                    case DateTypes.Month6:
                         start = time.AddMonths(-6);
                         end = time;
                         break;
-                    case DateTypes.THIS_YEAR:
+                    case DateTypes.Year:
                         start = new DateTime(time.Year, 1, 1);
                         end = new DateTime(time.Year, 12, 31);
                         break;

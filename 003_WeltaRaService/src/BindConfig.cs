@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Nelibur.ObjectMapper;
 
 using WeltaRa.Entity;
@@ -17,9 +18,11 @@ namespace WeltaRa.Service
             // Run this once before any service maps objects. Map calls depend on these bindings.
             TinyMapper.Bind<Asset, AssetModel>();
             TinyMapper.Bind<AssetModel, Asset>();
+            TinyMapper.Bind<List<Asset>, List<AssetModel>>();
 
             TinyMapper.Bind<User, UserModel>();
             TinyMapper.Bind<UserModel, User>();
+            TinyMapper.Bind<List<User>, List<UserModel>>();
 
             TinyMapper.Bind<Advert, AdvertModel>();
             TinyMapper.Bind<AdvertModel, Advert>();
