@@ -45,24 +45,24 @@ namespace WeltaRa.Service
                         end = time.Date;
                         break;
                     case DateTypes.Week:
-                        // DayOfWeek "d" is its number with Sunday as 0. On a Wednesday (3) this
-                        // moves back two days to Monday.
-                        start = time.AddDays(1 - Convert.ToInt32(time.DayOfWeek.ToString("d")));
-                        end = start.AddDays(6);
+                        // DayOfWeek counts Sunday as 0, so (n + 6) % 7 is the days since Monday: a
+                        // Sunday belongs to the week that began six days before.
+                        start = time.Date.AddDays(-((Convert.ToInt32(time.DayOfWeek) + 6) % 7));
+                        end = start.AddDays(7).AddTicks(-1);
                         break;
                     case DateTypes.PrevWeek:
-                        start = time.AddDays(Convert.ToInt32(1 - Convert.ToInt32(time.DayOfWeek)) - 7);
-                        end = time.AddDays(Convert.ToInt32(1 - Convert.ToInt32(time.DayOfWeek)) - 7).AddDays(6);
+                        start = time.Date.AddDays(-((Convert.ToInt32(time.DayOfWeek) + 6) % 7) - 7);
+                        end = start.AddDays(7).AddTicks(-1);
                         break;
                     case DateTypes.Month:
-                        start = time.AddDays(1 - time.Day);
-                        end = start.AddMonths(1).AddDays(-1);
+                        start = time.Date.AddDays(1 - time.Day);
+                        end = start.AddMonths(1).AddTicks(-1);
                         break;
                     case DateTypes.PrevMonth:
                         // Formatting as yyyy-MM-01 cuts the date to the first of this month at
-                        // midnight. The start is one month earlier and the end is the day before.
+                        // midnight. The start is one month earlier and the end is the instant before.
                         start = DateTime.Parse(DateTime.Now.ToString("yyyy-MM-01")).AddMonths(-1);
-                        end = DateTime.Parse(DateTime.Now.ToString("yyyy-MM-01")).AddDays(-1);
+                        end = DateTime.Parse(DateTime.Now.ToString("yyyy-MM-01")).AddTicks(-1);
                         break;
                     case DateTypes.Month3:
                         start = time.AddMonths(-3);
@@ -74,7 +74,7 @@ namespace WeltaRa.Service
                         break;
                     case DateTypes.Year:
                         start = new DateTime(time.Year, 1, 1);
-                        end = new DateTime(time.Year, 12, 31);
+                        end = new DateTime(time.Year + 1, 1, 1).AddTicks(-1);
                         break;
                     default:
                         start = time.Date;

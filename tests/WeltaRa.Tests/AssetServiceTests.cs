@@ -77,6 +77,38 @@ namespace WeltaRa.Tests
         }
 
         [Fact]
+        public void Date_ranges_run_from_midnight_of_their_first_day_through_their_last_day()
+        {
+            var today = DateTime.Today;
+            var monday = today;
+            while (monday.DayOfWeek != DayOfWeek.Monday) monday = monday.AddDays(-1);
+            var first = new DateTime(today.Year, today.Month, 1);
+            var times = new Dictionary<string, DateTime>
+            {
+                { "monday", monday.AddMinutes(1) },
+                { "first", first.AddMinutes(1) },
+                { "lastMonthEnd", first.AddHours(-1) },
+                { "lastSunday", monday.AddHours(-1) },
+            };
+            foreach (var t in times) Add(t.Key, time: t.Value);
+
+            var prevMonth = first.AddMonths(-1);
+            var ranges = new Dictionary<DateTypes, Func<DateTime, bool>>
+            {
+                { DateTypes.Week, d => d >= monday && d < monday.AddDays(7) },
+                { DateTypes.PrevWeek, d => d >= monday.AddDays(-7) && d < monday },
+                { DateTypes.Month, d => d.Year == first.Year && d.Month == first.Month },
+                { DateTypes.PrevMonth, d => d.Year == prevMonth.Year && d.Month == prevMonth.Month },
+            };
+            foreach (var range in ranges)
+            {
+                var expected = times.Where(t => range.Value(t.Value)).Select(t => t.Key).OrderBy(n => n);
+                var found = _svc.List(new SearchModel { DateBy = (int)range.Key }).Select(m => m.Name).OrderBy(n => n);
+                Assert.True(expected.SequenceEqual(found), range.Key + ": " + string.Join(",", found));
+            }
+        }
+
+        [Fact]
         public void Total_counts_only_todays_enabled_assets()
         {
             Add("today.jpg");
