@@ -172,6 +172,8 @@ namespace WeltaRa.Model
                 var validationContext = new ValidationContext(this, null, null);
                 validationContext.MemberName = columnName;
                 var validationResults = new Collection<ValidationResult>();
+                Validator.TryValidateProperty(GetType().GetProperty(columnName).GetValue(this, null),
+                    validationContext, validationResults);
                 if (validationResults.Count > 0)
                 {
                     _error = string.Join(Environment.NewLine,

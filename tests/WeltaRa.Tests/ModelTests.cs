@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
 using WeltaRa.Model;
 using Xunit;
 
@@ -28,6 +29,21 @@ namespace WeltaRa.Tests
             clone.Name = "b.jpg";
             Assert.Equal(0, raised);
             Assert.Equal("a.jpg", model.Name);
+        }
+
+        private class NamedModel : BaseModel
+        {
+            [Required(ErrorMessage = "名称不能为空")]
+            public string Name { get; set; }
+        }
+
+        [Fact]
+        public void A_property_reports_its_own_validation_error()
+        {
+            var model = new NamedModel();
+            Assert.Equal("名称不能为空", model["Name"]);
+            model.Name = "Tom";
+            Assert.Equal("", model["Name"]);
         }
     }
 }
