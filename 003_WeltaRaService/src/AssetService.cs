@@ -106,7 +106,6 @@ namespace WeltaRa.Service
                     .Where(x)
                     .OrderBy(m => m.AddTime, OrderByType.Desc)
                     .ToPageList(pager.Page, pager.Rows, ref totalNumber);
-                pager.Rows = 100;
                 pager.Records = totalNumber;
             }
 

@@ -72,7 +72,7 @@ namespace WeltaRa.Service
                 }
                 // The marker is written only after the loop finishes. An exception inside the loop
                 // skips it, so the whole import runs again on the next start.
-                File.Create("初始化数据");
+                File.Create("初始化数据").Dispose();
             }
             catch (Exception ex)
             {

@@ -71,8 +71,9 @@ namespace WeltaRa.Tests
             var pager = new Pager { Page = 1, Rows = 3 };
             Assert.Equal(new[] { "holiday2.jpg", "old.jpg", "song.mp3" }, _svc.List(new SearchModel(), pager).Select(m => m.Name));
             Assert.Equal(5, pager.Records);
-            pager = new Pager { Page = 2, Rows = 3 };
+            pager.Page = 2;
             Assert.Equal(new[] { "report.doc", "holiday.jpg" }, _svc.List(new SearchModel(), pager).Select(m => m.Name));
+            Assert.Equal(3, pager.Rows);
             Assert.Equal(5, pager.Records);
         }
 
