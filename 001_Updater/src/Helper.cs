@@ -163,6 +163,7 @@ namespace Updater
                 foreach (var process in processesByName)
                 {
                     process.Kill();
+                    process.WaitForExit();
                 }
             }
 
@@ -174,9 +175,9 @@ namespace Updater
             var list = new List<string> { "Updater.exe", "SevenZipSharp.dll", "7z_x64.dll", "7z.dll" };
             foreach (var text in list)
             {
-                if (!FileMove(text, updateDirectory + text))
+                if (!FileMove(Path.Combine(currentDirectory, text), updateDirectory + text))
                 {
-                    return;
+                    throw new IOException("复制更新程序失败：" + text);
                 }
             }
 
@@ -229,7 +230,7 @@ namespace Updater
         {
             if (string.IsNullOrWhiteSpace(arg))
             {
-                return "";
+                return "\"\"";
             }
 
             return Convert.ToBase64String(Encoding.UTF8.GetBytes(arg.Trim()));
@@ -309,8 +310,11 @@ namespace Updater
                     return null;
                 }
 
-                var web = new System.Net.WebClient();
-                var xmlStr = web.DownloadString(url);
+                string xmlStr;
+                using (var web = new System.Net.WebClient())
+                {
+                    xmlStr = web.DownloadString(url);
+                }
                 var data = XDocument.Load(XmlReader.Create(new StringReader(xmlStr)));
                 var result = GetConfig(data);
                 if (result != null)

@@ -169,8 +169,10 @@ namespace Updater
                             AppInfo.File = Helper.GetConfig(AppInfo.App.Url);
                             if (Check(AppInfo.File) && AppInfo.File.Version > AppInfo.App.Version)
                             {//下载文件
-                                var client = new System.Net.WebClient();
-                                client.DownloadFile(AppInfo.File.Url, _filename);
+                                using (var client = new System.Net.WebClient())
+                                {
+                                    client.DownloadFile(AppInfo.File.Url, _filename);
+                                }
                             }
                         }
                         if (Helper.Verify(AppInfo.File, _filename)) break;
@@ -217,6 +219,7 @@ namespace Updater
             SetButtonStatus(false);
             ThreadPool.QueueUserWorkItem(e =>
             {
+                var isdownloading = false;
                 try
                 {
 
@@ -244,6 +247,7 @@ namespace Updater
                         {
                             Download(AppInfo.File.Url);
                         }));
+                        isdownloading = true;
                     }
 
                 }
@@ -253,7 +257,7 @@ namespace Updater
                 }
                 finally
                 {
-                    SetButtonStatus(true);
+                    SetButtonStatus(!isdownloading);
                 }
             });
         }
@@ -400,6 +404,11 @@ namespace Updater
                 {
                     TipInfo = ex.Message;
                 }
+                finally
+                {
+                    wc.Dispose();
+                    SetButtonStatus(true);
+                }
             };
         }
 
@@ -419,6 +428,7 @@ namespace Updater
                 foreach (var p in ps)
                 {
                     p.Kill();
+                    p.WaitForExit();
                 }
             }
             ThreadPool.QueueUserWorkItem(e =>
@@ -524,7 +534,7 @@ namespace Updater
             }
             catch
             {
-                TipInfo = "文件复制失败,可能被占用!";
+                throw new IOException("文件复制失败,可能被占用!");
             }
         }
     }

@@ -29,7 +29,7 @@ namespace Updater
             try
             {
                 if (string.IsNullOrWhiteSpace(pash) || !File.Exists(pash)) return null;
-                FileStream fileStream = new FileStream(pash, FileMode.Open);
+                FileStream fileStream = new FileStream(pash, FileMode.Open, FileAccess.Read, FileShare.Read);
                 string result = FileHash(fileStream);
                 fileStream.Close();
                 return result;
